@@ -55,11 +55,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public override string ToString()
-		{
-			return name;
-		}
-
 		private static GameObject Copy(GameObject original,Dictionary<Object,Object> copies,List<Component> clones)
 		{
 			GameObject copy=new GameObject(original.name);

@@ -12,8 +12,7 @@ namespace UnityEngine
 
 	public enum FilterMode
 	{
-		Point,
-		Bilinear
+		Point
 	}
 
 	public enum TextureFormat
