@@ -160,15 +160,12 @@ public class GameScene
 		}
 	}
 
-	public int FramesWhileGenerating()
+	public void FramesWhileGenerating()
 	{
-		int frames=0;
 		while(Generator.IsGenerating())
 		{
 			Frame();
-			frames++;
 		}
-		return frames;
 	}
 
 	//Moves the player a step along the passages from StartCell to EndCell, as a user at the keys would;
@@ -195,7 +192,7 @@ public class GameScene
 
 	public int PathLength()
 	{
-		return path==null ? 0 : path.Count;
+		return path.Count;
 	}
 
 	private List<Cell> FindPath(Cell from,Cell to)
@@ -231,7 +228,7 @@ public class GameScene
 		return child;
 	}
 
-	private static OPbase Pool(string name,GameObject sample,int number)
+	public static OPbase Pool(string name,GameObject sample,int number)
 	{
 		OPbase pool=new GameObject(name).AddComponent<OPbase>();
 		pool.Sample=sample;

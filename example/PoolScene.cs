@@ -16,19 +16,15 @@ public class PoolScene
 		PoolScene scene=new PoolScene();
 		GameObject spark=new GameObject("spark");
 		spark.SetActive(false);
-		scene.TimePool=new GameObject("timePool").AddComponent<OPbase>();
-		scene.TimePool.Sample=spark;
-		scene.TimePool.Number=3;
+		scene.TimePool=GameScene.Pool("timePool",spark,3);
 		scene.TimePool.RecallBaseOnTime=true;
 		scene.TimePool.RecallTime=1;
 
 		GameObject ball=new GameObject("ball");
 		ball.SetActive(false);
 		ball.AddComponent<Rigidbody>();
-		scene.DistancePool=new GameObject("distancePool").AddComponent<OPbase>();
+		scene.DistancePool=GameScene.Pool("distancePool",ball,3);
 		scene.DistancePool.Name="cannonball";
-		scene.DistancePool.Sample=ball;
-		scene.DistancePool.Number=3;
 		scene.DistancePool.RecallBaseOnDistance=true;
 		scene.DistancePool.RecallDistance=4;
 

@@ -31,7 +31,7 @@ public static class Program
 		int hour=(int)scene.TimeManager.GetHour();
 		bool lightOn=false;
 		float birds=scene.Birds.volume;
-		Console.WriteLine("level 1: Size "+scene.Manager.Size+", grid "+scene.Generator.CurrentSize+" x "+scene.Generator.CurrentSize);
+		PrintLevelStart(scene,level);
 		for(int frame=0;frame<MaxFrames;frame++)
 		{
 			scene.Frame();
@@ -56,7 +56,7 @@ public static class Program
 			{
 				Console.WriteLine("  exit reached after "+scene.PathLength()+" cells: "+(scene.Footsteps-footsteps)+" footsteps; pillar graphics shown on the way:"+graphics);
 				level++;
-				Console.WriteLine("level "+level+": Size "+scene.Manager.Size+", grid "+scene.Generator.CurrentSize+" x "+scene.Generator.CurrentSize);
+				PrintLevelStart(scene,level);
 				shown=false;
 				generationFrames=0;
 				cameraFrom=scene.GeneralCamera.transform.position;
@@ -110,6 +110,11 @@ public static class Program
 		}
 		Console.WriteLine("still running after "+MaxFrames+" frames");
 		return 1;
+	}
+
+	private static void PrintLevelStart(GameScene scene,int level)
+	{
+		Console.WriteLine("level "+level+": Size "+scene.Manager.Size+", grid "+scene.Generator.CurrentSize+" x "+scene.Generator.CurrentSize);
 	}
 
 	private static void PrintLevel(GameScene scene,int generationFrames,Vector3 cameraFrom)

@@ -15,8 +15,6 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size=new Vector3(1,1,1);
 
-		internal bool Active => gameObject.activeInHierarchy;
-
 		internal void Bounds(out Vector3 min,out Vector3 max)
 		{
 			Vector3 middle=transform.position+transform.rotation*center;
@@ -80,7 +78,7 @@ namespace UnityEngine
 			direction=direction.normalized;
 			foreach(BoxCollider box in Engine.Colliders)
 			{
-				if(box.isTrigger || !box.Active)
+				if(box.isTrigger || !box.gameObject.activeInHierarchy)
 				{
 					continue;
 				}
@@ -115,14 +113,14 @@ namespace UnityEngine
 		//Moves the bodies, then calls OnTriggerEnter on a trigger's scripts for each collider that starts to overlap it.
 		internal static void Step(float deltaTime)
 		{
-			foreach(Rigidbody body in Engine.Bodies.ToArray())
+			foreach(Rigidbody body in Engine.Bodies)
 			{
 				if(body.gameObject.activeInHierarchy)
 				{
 					body.Step(deltaTime);
 				}
 			}
-			List<BoxCollider> active=Engine.Colliders.FindAll(box => box.Active);
+			List<BoxCollider> active=Engine.Colliders.FindAll(box => box.gameObject.activeInHierarchy);
 			HashSet<(BoxCollider,BoxCollider)> overlaps=new HashSet<(BoxCollider,BoxCollider)>();
 			List<(BoxCollider,BoxCollider)> entered=new List<(BoxCollider,BoxCollider)>();
 			foreach(BoxCollider trigger in active.FindAll(box => box.isTrigger))
