@@ -111,7 +111,9 @@ public class GameScene
 		pillarGraphic.SetActive(false);
 		OPbase poolPillarGraphic=Pool("pillarGraphics",pillarGraphic,400);
 
+		//Unity gives the Awakes of one object's scripts no order: here Manager's comes before MazeGenerator's.
 		GameObject manager=new GameObject("manager");
+		scene.Manager=manager.AddComponent<Manager>();
 		scene.Generator=manager.AddComponent<MazeGenerator>();
 		scene.Generator.PoolPillars=poolPillars;
 		scene.Generator.MazeTextureColor1=new Color(0.1f,0.1f,0.1f);
@@ -123,7 +125,6 @@ public class GameScene
 		audioManager.Footstep2=new AudioClip("footstep2",0.1f);
 		audioManager.Footstep3=new AudioClip("footstep3",0.1f);
 		manager.AddComponent<FadeManager>();
-		scene.Manager=manager.AddComponent<Manager>();
 		scene.Manager.Size=size;
 		scene.Manager.PillarHeight=2;
 		scene.Manager.LeavesColors=new Color[] {new Color(0.2f,0.5f,0.1f),new Color(0.4f,0.6f,0.1f),new Color(0.6f,0.4f,0.1f)};
@@ -160,12 +161,16 @@ public class GameScene
 		}
 	}
 
+	//Frames until the maze is generated, and the next, in which Manager (it updates before MazeGenerator) shows the player.
+	//The first level starts in the first frame, in Manager's Start.
 	public void FramesWhileGenerating()
 	{
-		while(Generator.IsGenerating())
+		do
 		{
 			Frame();
 		}
+		while(Generator.IsGenerating());
+		Frame();
 	}
 
 	//Moves the player a step along the passages from StartCell to EndCell, as a user at the keys would;

@@ -22,8 +22,10 @@ public static class Program
 		Light playerLight=scene.Player.GetComponent<Player>().LightPlayer.light;
 		int level=1;
 		bool shown=false;
-		int generationFrames=0;
 		Vector3 cameraFrom=scene.GeneralCamera.transform.position;
+		//Manager starts the first level in its Start, in the first frame.
+		scene.Frame();
+		int generationFrames=1;
 		StringBuilder fade=new StringBuilder();
 		StringBuilder graphics=new StringBuilder();
 		int lastGraphics=-1;

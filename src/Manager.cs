@@ -50,11 +50,11 @@ public class Manager : MonoBehaviour
 		scriptMazeGenerator=gameObject.GetComponent<MazeGenerator>();
 		scriptExit=GameObject.Find("exit").GetComponent<Exit>();
 		scriptAudioManager=gameObject.GetComponent<AudioManager>();
-		StartLevel();
 	}
 
 	private void Start()
 	{
+		StartLevel();
 		scriptAudioManager.PlayAmbientLoopBirds();
 		scriptAudioManager.PlayAmbientLoopFoglie();
 	}

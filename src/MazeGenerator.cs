@@ -105,6 +105,10 @@ public class MazeGenerator : MonoBehaviour
 		if(CurrentSize>(PoolPillars.Number/CurrentSize))
 		{
 			CurrentSize=(PoolPillars.Number/CurrentSize);
+			if(CurrentSize%2==0)
+			{
+				CurrentSize--;
+			}
 		}
 		PoolPillars.RemoveAll();
 		
@@ -218,6 +222,10 @@ public class MazeGenerator : MonoBehaviour
 		if(CurrentSize>(PoolPillars.Number/CurrentSize))
 		{
 			CurrentSize=(PoolPillars.Number/CurrentSize);
+			if(CurrentSize%2==0)
+			{
+				CurrentSize--;
+			}
 		}
 		PoolPillars.RemoveAll();
 		

@@ -28,7 +28,7 @@ public class TimeManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-		currentArrayPosition = 6;
+		currentArrayPosition = 6 % ArraysLenght;
 		transform.rotation = LightDirections[currentArrayPosition].rotation;
 		light.intensity = LightIntensities[currentArrayPosition];
 		light.color = LightColors[currentArrayPosition];

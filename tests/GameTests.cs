@@ -13,6 +13,7 @@ public class GameTests
 	{
 		GameScene scene=GameScene.Build(11,7);
 		MazeGenerator generator=scene.Generator;
+		scene.Frame();
 		Assert.True(generator.IsGenerating());
 		scene.FramesWhileGenerating();
 
@@ -30,15 +31,19 @@ public class GameTests
 	[Theory]
 	[InlineData(0,5)]
 	[InlineData(10,15)]
+	[InlineData(85,69)]
 	public void GridIsSizeMadeOddPlusFour(int size,int grid)
 	{
-		Assert.Equal(grid,GameScene.Build(size,7).Generator.CurrentSize);
+		GameScene scene=GameScene.Build(size,7);
+		scene.Frame();
+		Assert.Equal(grid,scene.Generator.CurrentSize);
 	}
 
 	[Fact]
 	public void LeavesTakeOneColour()
 	{
 		GameScene scene=GameScene.Build(11,7);
+		scene.Frame();
 		Color leaves=scene.Manager.MatPillarTop.color;
 		Assert.Contains(leaves,scene.Manager.LeavesColors);
 		Assert.Equal(leaves,scene.Manager.MatPillarWall.color);
@@ -75,13 +80,14 @@ public class GameTests
 	public void PlayerStartsWhenTheMazeIsGenerated()
 	{
 		GameScene scene=GameScene.Build(11,7);
+		scene.Frame();
 		Assert.False(scene.Player.activeSelf);
 		scene.FramesWhileGenerating();
 
 		Assert.True(scene.Player.activeSelf);
 		Assert.False(scene.GeneralCamera.activeSelf);
 		Assert.Equal(scene.Manager.GetPlayerStartPosition(),scene.Player.transform.position);
-		Assert.Equal(1,scene.Fade.color.a);
+		Assert.Equal(1-GameScene.Step,scene.Fade.color.a,0.0001);
 		scene.Frame();
 		Assert.InRange(scene.Fade.color.a,0.9f,0.99f);
 		Assert.True(scene.Generator.StartCell.Pillar.isGraphicEnabled);
@@ -203,6 +209,22 @@ public class GameTests
 		Assert.Equal(time.CameraGeneral.backgroundColor,time.CameraPlayer.backgroundColor);
 		Vector3 halfway=Quaternion.Slerp(time.LightDirections[7].rotation,time.LightDirections[8].rotation,0.5f)*Vector3.forward;
 		Assert.True(Vector3.Distance(halfway,time.transform.forward)<0.01f);
+
+		//Six hours, TimeManager's default: hour 6 comes round to the first.
+		GameObject sixHours=new GameObject("sixHours");
+		sixHours.SetActive(false);
+		sixHours.AddComponent<Light>();
+		TimeManager six=sixHours.AddComponent<TimeManager>();
+		six.CameraPlayer=time.CameraPlayer;
+		six.CameraGeneral=time.CameraGeneral;
+		six.LightDirections=time.LightDirections[..6];
+		six.LightIntensities=time.LightIntensities[..6];
+		six.LightColors=time.LightColors[..6];
+		six.SkyColors=time.SkyColors[..6];
+		sixHours.SetActive(true);
+		scene.Frame();
+		Assert.InRange(six.GetHour(),0,0.02f);
+		Assert.Equal(Mathf.Lerp(six.LightIntensities[0],six.LightIntensities[1],0.01f),six.light.intensity,0.001);
 	}
 
 	[Fact]
