@@ -14,8 +14,8 @@ public class AudioManager : MonoBehaviour
 	private AudioSource AmbientLoopFoglie;
 	private Audio3DSource[] footsteps;
 
-	private bool AmbientLoopFoglieFadeIn;
-	private bool AmbientLoopFoglieFadeOut;
+	private bool AmbientLoopBirdsFadeIn;
+	private bool AmbientLoopBirdsFadeOut;
 
 	private void Awake()
 	{
@@ -29,22 +29,22 @@ public class AudioManager : MonoBehaviour
 
 	private void Update()
 	{
-		if(AmbientLoopFoglieFadeIn)
+		if(AmbientLoopBirdsFadeIn)
 		{
 			AmbientLoopBirds.volume+=Time.deltaTime;
 			if(AmbientLoopBirds.volume>AmbientLoopBirdsVolume)
 			{
 				AmbientLoopBirds.volume=AmbientLoopBirdsVolume;
-				AmbientLoopFoglieFadeIn=false;
+				AmbientLoopBirdsFadeIn=false;
 			}
 		}
-		if(AmbientLoopFoglieFadeOut)
+		if(AmbientLoopBirdsFadeOut)
 		{
 			AmbientLoopBirds.volume-=Time.deltaTime;
 			if(AmbientLoopBirds.volume<=0)
 			{
 				AmbientLoopBirds.volume=0;
-				AmbientLoopFoglieFadeOut=false;
+				AmbientLoopBirdsFadeOut=false;
 			}
 		}
 	}
@@ -61,14 +61,14 @@ public class AudioManager : MonoBehaviour
 
 	public void FadeInAmbientLoopBirds()
 	{
-		AmbientLoopFoglieFadeOut=false;
-		AmbientLoopFoglieFadeIn=true;
+		AmbientLoopBirdsFadeOut=false;
+		AmbientLoopBirdsFadeIn=true;
 	}
 
 	public void FadeOutAmbientLoopBirds()
 	{
-		AmbientLoopFoglieFadeIn=false;
-		AmbientLoopFoglieFadeOut=true;
+		AmbientLoopBirdsFadeIn=false;
+		AmbientLoopBirdsFadeOut=true;
 	}
 
 	public void PlayAmbientLoopFoglie()
