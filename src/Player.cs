@@ -12,7 +12,6 @@ public class Player : MonoBehaviour {
 
 	bool isWalking = true;
 	Vector3 OldPos;
-	Vector3 matVec3;
 	
 	public float FootDistance = 0.5f;
 	
@@ -65,8 +64,7 @@ public class Player : MonoBehaviour {
 		if ( isWalking && Vector3.Distance(OldPos, gameObject.transform.position) > FootDistance ) {
 			
 			OldPos = gameObject.transform.position;
-			matVec3 = gameObject.transform.position - Vector3.up;
-			scriptManager.scriptAudioManager.PlayFootstep(matVec3);
+			scriptManager.scriptAudioManager.PlayFootstep(gameObject.transform.position - Vector3.up);
 		}
 	}
 }
