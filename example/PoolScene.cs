@@ -41,7 +41,7 @@ public class PoolScene
 		PoolScene scene=Build();
 		OPbase[] pools={scene.TimePool,scene.DistancePool};
 		bool[,] wasOut=new bool[pools.Length,3];
-		Console.WriteLine("pool: timePool recalls after 1 s, distancePool after 4 units; the cannon pushes along +x with force 250");
+		Console.WriteLine("pool: timePool recalls after "+scene.TimePool.RecallTime+" s, distancePool after "+scene.DistancePool.RecallDistance+" units; the cannon pushes along +x with force "+scene.Cannon.Force);
 		for(int frame=0;frame<120;frame++)
 		{
 			if(frame%20==0 && frame<60)

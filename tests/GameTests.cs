@@ -5,7 +5,7 @@ using Xunit;
 //The engine stand-in keeps one scene at a time.
 [assembly: CollectionBehavior(DisableTestParallelization=true)]
 
-//The maze game's jobs, through the scene as the example builds it.
+//The maze game, through the scene as the example builds it.
 public class GameTests
 {
 	[Fact]

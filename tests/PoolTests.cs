@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-//The object pool's jobs, through the pools as the example builds them.
+//The object pool, through the pools as the example builds them.
 public class PoolTests
 {
 	[Fact]
@@ -13,7 +13,7 @@ public class PoolTests
 		for(int i=0;i<4;i++)
 		{
 			handed[i]=pool.Get();
-			Assert.Same(pool._ArrayObjects[i%3],handed[i]);
+			Assert.Same(pool._ArrayObjects[i%pool.Number],handed[i]);
 			Assert.True(handed[i].activeSelf);
 			Assert.Equal("(clone)spark",handed[i].name);
 			Assert.NotNull(handed[i].GetComponent<OPobject>());
