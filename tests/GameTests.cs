@@ -224,7 +224,7 @@ public class GameTests
 		sixHours.SetActive(true);
 		scene.Frame();
 		Assert.InRange(six.GetHour(),0,0.02f);
-		Assert.Equal(Mathf.Lerp(six.LightIntensities[0],six.LightIntensities[1],0.01f),six.light.intensity,0.001);
+		Assert.Equal(Mathf.Lerp(six.LightIntensities[0],six.LightIntensities[1],GameScene.Step/six.TimePerHour),six.light.intensity,0.001);
 	}
 
 	[Fact]
